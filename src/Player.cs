@@ -181,6 +181,7 @@ public class Player : MonoBehaviour
         energy += 20;
         if (energy > maxEnergy) energy = maxEnergy;
         if (combo < comboMax) combo++;
+        comboTimer = 0;
         // Each pickup pays 200 times the current combo, so the tenth pickup in a row and later
         // ones pay 2000.
         score += combo * 200;
