@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -38,8 +39,9 @@ public class TriangulatorTests
     {
         Vector2[] bowTie = { new Vector2(0, 0), new Vector2(2, 2), new Vector2(2, 0), new Vector2(0, 2), new Vector2(1, 3), new Vector2(-1, 1) };
 
-        int[] triangles = new Triangulator(bowTie).Triangulate();
+        Task<int[]> triangulating = Task.Run(() => new Triangulator(bowTie).Triangulate());
 
-        Assert.True(triangles.Length < 3 * (bowTie.Length - 2));
+        Assert.True(triangulating.Wait(5000));
+        Assert.True(triangulating.Result.Length < 3 * (bowTie.Length - 2));
     }
 }
