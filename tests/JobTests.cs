@@ -83,8 +83,6 @@ public class JobTests
         Assert.Equal(energy - 40 - drain, player.energy, 3);
         Assert.Equal(1, Game.Printed("sound Sounds/Hurt"));
 
-        Input.mousePosition = new Vector3(1216, 684);
-        Game.Frames(1);
         Game.Click(1216, 684);
         Assert.Equal(1, Engine.scene);
     }

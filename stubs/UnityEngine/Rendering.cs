@@ -8,30 +8,24 @@ namespace UnityEngine
 {
     public enum LightType
     {
-        Spot,
-        Directional,
-        Point
+        Point,
+        Directional
     }
 
     public enum TextureWrapMode
     {
-        Repeat,
-        Clamp
+        Repeat
     }
 
     public enum TextAlignment
     {
         Left,
-        Center,
-        Right
+        Center
     }
 
     public enum FontStyle
     {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
+        Normal
     }
 
     /// <summary>
@@ -161,12 +155,12 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         private Vector3[] points = new Vector3[0];
+        private Color startColor;
+        private Color endColor;
+        private float startWidth;
+        private float endWidth;
 
         public bool useWorldSpace { get; set; } = true;
-        public Color startColor { get; set; }
-        public Color endColor { get; set; }
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
         public int positionCount => points.Length;
 
         public Vector3 GetPosition(int index) => points[index];
@@ -190,9 +184,10 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; private set; } = new Vector3[0];
+        private Vector3[] vertices = new Vector3[0];
+        private Vector2[] uv = new Vector2[0];
+
         public int[] triangles { get; private set; } = new int[0];
-        public Vector2[] uv { get; private set; } = new Vector2[0];
 
         public void Clear()
         {
@@ -223,7 +218,7 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
+        public LightType type { get; set; }
     }
 
     public class Font : Object
