@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Opens a scene of the example's list on a fresh engine with empty PlayerPrefs, and plays it
@@ -63,11 +64,12 @@ internal static class Game
         return Regex.Matches(Output, "^" + Regex.Escape(line) + "\r?$", RegexOptions.Multiline).Count;
     }
 
-    /// <summary>Plays until a token or trap is in the list, and returns it.</summary>
+    /// <summary>Plays until a token or trap is in the list, and returns it; fails after five seconds.</summary>
     public static GameObject Spawned(List<GameObject> items)
     {
-        while (items.Count == 0)
+        for (int frame = 0; items.Count == 0; frame++)
         {
+            Assert.True(frame < 5 * 60, "no token or trap spawned within five seconds of play");
             Engine.Frame();
         }
         return items[items.Count - 1];

@@ -23,6 +23,7 @@ public class RuleTests
                 for (int frame = 0; frame < 5 * 60 + 10; frame++)
                 {
                     tokens.ForEach(t => t.transform.position = new Vector3(t.transform.position.x, 50));
+                    player.energy = 100;
                     Game.Frames(1);
                 }
             }
