@@ -67,10 +67,6 @@ public class Leaderboard : MonoBehaviour {
 		exitBtn.transform.localPosition = new Vector3 (8.0f, 4.5f, -2.0f);
 		exitBtn.transform.localScale = new Vector3 (0.25f, 0.25f, 1.0f);
 
-		// Upon movement mouse relative position within the rectangular sprite is calculated.
-		exitStart = Camera.main.WorldToScreenPoint(new Vector3(exitRend.bounds.min.x,exitRend.bounds.min.y,exitRend.bounds.min.z));
-		exitEnd = Camera.main.WorldToScreenPoint(new Vector3(exitRend.bounds.max.x,exitRend.bounds.max.y,exitRend.bounds.min.z));
-
 		// Focuses the input field so that user can type their name immediately without clicking on the
 		// field first. 
 		nameInput.ActivateInputField ();
@@ -102,6 +98,10 @@ public class Leaderboard : MonoBehaviour {
 
 			camera.rect = rect;
 		}
+
+		// Upon movement mouse relative position within the rectangular sprite is calculated.
+		exitStart = Camera.main.WorldToScreenPoint(new Vector3(exitRend.bounds.min.x,exitRend.bounds.min.y,exitRend.bounds.min.z));
+		exitEnd = Camera.main.WorldToScreenPoint(new Vector3(exitRend.bounds.max.x,exitRend.bounds.max.y,exitRend.bounds.min.z));
 	}
 	
 	// Update is called once per frame
@@ -126,6 +126,7 @@ public class Leaderboard : MonoBehaviour {
 				exitRend.sprite = exitBtnActive;
 				if (Input.GetMouseButtonDown (0)) {
 					SceneManager.LoadScene (1);
+					return;
 				} 
 
 			} else {
@@ -239,7 +240,7 @@ public class Leaderboard : MonoBehaviour {
 		for (int i = 0; i < 10; i++) {
 			// The score is zero-padded to nine digits with the current culture's group separator.
 			// For example, 1234 becomes 000,001,234 under en-US.
-			scArea += string.Format ("{1:##}: {2:30} - {0:00000000,0}\r\n", PlayerPrefs.GetInt (i + "HScore"), i+1, PlayerPrefs.GetString (i + "HScoreName"));
+			scArea += string.Format ("{1:##}: {2,30} - {0:00000000,0}\r\n", PlayerPrefs.GetInt (i + "HScore"), i+1, PlayerPrefs.GetString (i + "HScoreName"));
 		}
 		return scArea;
 	}

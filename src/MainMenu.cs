@@ -121,17 +121,7 @@ public class MainMenu : MonoBehaviour {
 		title.transform.localEulerAngles = new Vector3 (0, 0, -15);
 		title2.transform.localEulerAngles = new Vector3 (0, 0, -11);
 
-		//Create and set points for "button" detection 	
 		Camera camera = Camera.main;
-
-		// Button rectangles are turned into screen pixels once, here; resizing the window or
-		// changing the viewport later does not update them.
-		playStart = camera.WorldToScreenPoint (new Vector3 (playRend.bounds.min.x, playRend.bounds.min.y, playRend.bounds.min.z));
-		playEnd = camera.WorldToScreenPoint (new Vector3 (playRend.bounds.max.x, playRend.bounds.max.y, playRend.bounds.min.z));
-		htStart = camera.WorldToScreenPoint (new Vector3 (howToRend.bounds.min.x, howToRend.bounds.min.y, howToRend.bounds.min.z));
-		htEnd = camera.WorldToScreenPoint (new Vector3 (howToRend.bounds.max.x, howToRend.bounds.max.y, howToRend.bounds.min.z));
-		exitStart = camera.WorldToScreenPoint (new Vector3 (exitRend.bounds.min.x, exitRend.bounds.min.y, exitRend.bounds.min.z));
-		exitEnd = camera.WorldToScreenPoint (new Vector3 (exitRend.bounds.max.x, exitRend.bounds.max.y, exitRend.bounds.min.z));
 
 		//Adjust camera to be 16:9, our target aspectRatio. Keeps our 360-defining width throughout all resolutions
 		float targetAspect = 16.0f / 9.0f;
@@ -172,6 +162,16 @@ public class MainMenu : MonoBehaviour {
 			camera.rect = newrect;
 			
 		}
+
+		//Create and set points for "button" detection 	
+		// Button rectangles are turned into screen pixels once, here, after the viewport is set;
+		// resizing the window later does not update them.
+		playStart = camera.WorldToScreenPoint (new Vector3 (playRend.bounds.min.x, playRend.bounds.min.y, playRend.bounds.min.z));
+		playEnd = camera.WorldToScreenPoint (new Vector3 (playRend.bounds.max.x, playRend.bounds.max.y, playRend.bounds.min.z));
+		htStart = camera.WorldToScreenPoint (new Vector3 (howToRend.bounds.min.x, howToRend.bounds.min.y, howToRend.bounds.min.z));
+		htEnd = camera.WorldToScreenPoint (new Vector3 (howToRend.bounds.max.x, howToRend.bounds.max.y, howToRend.bounds.min.z));
+		exitStart = camera.WorldToScreenPoint (new Vector3 (exitRend.bounds.min.x, exitRend.bounds.min.y, exitRend.bounds.min.z));
+		exitEnd = camera.WorldToScreenPoint (new Vector3 (exitRend.bounds.max.x, exitRend.bounds.max.y, exitRend.bounds.min.z));
 	}
 
 	void Update() {

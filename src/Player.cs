@@ -243,7 +243,7 @@ public class Player : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        if (Input.GetKeyDown("k"))
+        if (Input.GetKeyDown("k") && !dying)
         {
             Die();
         }
@@ -304,7 +304,7 @@ public class Player : MonoBehaviour
             pastPlayers.RemoveAt(0);
 
             GameObject shadow = Instantiate(player);
-            shadow.GetComponent<SpriteRenderer>().material.color = new Color(0, 0, 0, 0.5f);
+            shadow.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0.5f);
             Destroy(shadow.GetComponent<AudioSource>());
             pastPlayers.Add(shadow);
         }
@@ -323,7 +323,7 @@ public class Player : MonoBehaviour
                 pastPlayers.RemoveAt(0);
 
                 GameObject shadow = Instantiate(player);
-                shadow.GetComponent<SpriteRenderer>().material.color = new Color(0, 0, 0, 0.5f);
+                shadow.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0.5f);
                 Destroy(shadow.GetComponent<AudioSource>());
                 pastPlayers.Add(shadow);
                 
@@ -364,7 +364,7 @@ public class Player : MonoBehaviour
             SpriteRenderer r = pastPlayers[i].GetComponent<SpriteRenderer>();
             // Every shadow loses 0.02 alpha per frame; the root player has a renderer too but is
             // not in this list.
-            if (r != null) r.material.color -= new Color(0,0,0,0.02f);
+            if (r != null) r.color -= new Color(0,0,0,0.02f);
         }
     }
 

@@ -135,8 +135,6 @@ public class Splash : MonoBehaviour
             List<Vector3> verts3 = new List<Vector3>();
             if (staticTimer > 0)
             {
-                staticTimer -= Time.deltaTime;
-
                 List<float> sort = new List<float>();
                 System.Random seed = new System.Random();
 
@@ -162,6 +160,7 @@ public class Splash : MonoBehaviour
                     verts.Add(new Vector2(x + 12, i));
                     verts3.Add(new Vector3(x + 12, i));
                 }
+                staticTimer -= Time.deltaTime;
             }
             else
             {

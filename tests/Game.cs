@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Opens a scene of the example's list on a fresh engine with empty PlayerPrefs, and plays it
-/// through the stand-in's input and frames.
+/// Opens a scene of the example's list on a fresh engine, in a 1280 x 720 window unless asked
+/// otherwise, with empty PlayerPrefs, and plays it through the stand-in's input and frames.
 /// </summary>
 internal static class Game
 {
@@ -16,9 +16,11 @@ internal static class Game
     /// <summary>What the frames printed: sounds and exceptions.</summary>
     public static string Output => output.ToString();
 
-    public static void Open(int scene)
+    public static void Open(int scene, int width = 1280, int height = 720)
     {
         Engine.Reset();
+        Screen.width = width;
+        Screen.height = height;
         PlayerPrefs.DeleteAll();
         output = new StringWriter();
         Console.SetOut(output);

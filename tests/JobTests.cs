@@ -21,12 +21,13 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData("The Play Button", 319, 116, 2)]
-    [InlineData("The How-to Button", 1026, 103, 3)]
-    [InlineData("The Exit Button", 1219, 688, -1)]
-    public void MenuButtonsLightUpAndOpenTheirScene(string button, float x, float y, int scene)
+    [InlineData("The Play Button", 319, 116, 2, 720)]
+    [InlineData("The How-to Button", 1026, 103, 3, 720)]
+    [InlineData("The Exit Button", 1219, 688, -1, 720)]
+    [InlineData("The Play Button", 319, 236, 2, 960)]
+    public void MenuButtonsLightUpAndOpenTheirScene(string button, float x, float y, int scene, int windowHeight)
     {
-        Game.Open(1);
+        Game.Open(1, 1280, windowHeight);
         Input.mousePosition = new Vector3(x, y);
         Game.Frames(2);
         Assert.DoesNotContain("Inactive", Engine.objects.First(o => o.name == button).GetComponent<SpriteRenderer>().sprite.name);
@@ -114,10 +115,12 @@ public class JobTests
         Assert.Equal(score, PlayerPrefs.GetInt("NewScore"));
     }
 
-    [Fact]
-    public void HighScoresTakeTheTypedNameThenAClickStartsAGame()
+    [Theory]
+    [InlineData(640, 360, 2, 720)]
+    [InlineData(1216, 804, 1, 960)]
+    public void HighScoresTakeTheTypedNameThenAClickStartsAGameOrTheExitOpensTheMenu(float x, float y, int scene, int windowHeight)
     {
-        Game.Open(4);
+        Game.Open(4, 1280, windowHeight);
         PlayerPrefs.SetInt("NewScore", 1234);
         Game.Frames(1);
 
@@ -125,8 +128,8 @@ public class JobTests
         Game.Key("return");
 
         Assert.Equal(1234, PlayerPrefs.GetInt("0HScore"));
-        Assert.Contains("1: Ada - " + 1234.ToString("00000000,0"), Game.Find<TextMesh>().text);
-        Game.Click(640, 360);
-        Assert.Equal(2, Engine.scene);
+        Assert.Contains("1: " + "Ada".PadLeft(30) + " - " + 1234.ToString("00000000,0"), Game.Find<TextMesh>().text);
+        Game.Click(x, y);
+        Assert.Equal(scene, Engine.scene);
     }
 }

@@ -100,8 +100,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1280;
-        public static int height => 720;
+        /// <summary>The window in pixels; the setters are the stand-in's own.</summary>
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
     }
 
     public static class Application

@@ -97,13 +97,11 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name;
-            color = source.color;
             shader = source.shader;
             values = new Dictionary<string, object>(source.values);
             keywords = new HashSet<string>(source.keywords);
         }
 
-        public Color color { get; set; } = Color.white;
         public Shader shader { get; set; }
         public Texture mainTexture { get => values.GetValueOrDefault("_MainTex") as Texture; set => values["_MainTex"] = value; }
 
