@@ -202,16 +202,16 @@ public class Line : MonoBehaviour {
 			// Sample i runs from -250 to 749, so 1000 points match the vertex count set in Awake;
 			// changing the loop range without changing SetVertexCount leaves stale or missing
 			// points.
-			float y = (float)amplitude * Mathf.Sin((float)accumulator+((float)i * Speed/100));
+			float y = amplitude * Mathf.Sin(accumulator+((float)i * Speed/100));
 			Vector3 siney = new Vector3(x, y, 0);
 			wave.Add(siney);	
 
 				// Only points near the crest, trough or the +/-midTarget bands go into the fill
 				// outline, which keeps the polygon handed to Triangulator small; the band widths
 				// scale with amplitude/Speed/5.
-				if(y > (1-0.001)*(double)(amplitude/Speed/5f) || y < (-1+0.001)*(double)(amplitude/Speed/5f) 
-				    || (y > (midTarget-0.01*(double)(amplitude/Speed/5f))*(double)(amplitude/Speed/5f) && y < (midTarget+0.01*(double)(amplitude/Speed/5f))*(double)(amplitude/Speed/5f))
-				    || (y > (-midTarget-0.01*(double)(amplitude/Speed/5f))*(double)(amplitude/Speed/5f) && y < (-midTarget+0.01*(double)(amplitude/Speed/5f))*(double)(amplitude/Speed/5f)))
+				if(y > (1-0.001)*(amplitude/Speed/5f) || y < (-1+0.001)*(amplitude/Speed/5f) 
+				    || (y > (midTarget-0.01*(amplitude/Speed/5f))*(amplitude/Speed/5f) && y < (midTarget+0.01*(amplitude/Speed/5f))*(amplitude/Speed/5f))
+				    || (y > (-midTarget-0.01*(amplitude/Speed/5f))*(amplitude/Speed/5f) && y < (-midTarget+0.01*(amplitude/Speed/5f))*(amplitude/Speed/5f)))
 					{
 					Vector2 triangulatorSiney = new Vector2(x, y);
 					triangulatorWave.Add(triangulatorSiney);
