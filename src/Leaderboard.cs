@@ -157,8 +157,7 @@ public class Leaderboard : MonoBehaviour {
 		base.name = nameInput.text;
 		if (base.name.Length > 0) {
 			// Gets last released score
-			int tempScore = PlayerPrefs.GetInt("NewScore");
-			int curScore = tempScore;
+			int curScore = PlayerPrefs.GetInt("NewScore");
 			string curName = base.name;
 			// This keeps ten slots in descending order by carrying each displaced entry down. With
 			// 900, 500, 300 and a new 600, the slots become 900, 600, 500, 300. An equal score is
