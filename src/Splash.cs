@@ -50,7 +50,7 @@ public class Splash : MonoBehaviour
             staticTimer = 0.48f;
         }
         // Grey background of 51/256 in each channel.
-        float c = 51f / (16 * 16);
+        float c = 51f / 256;
         Camera.main.backgroundColor = new Color(c, c, c);
         
         accumulator = 0;
