@@ -17,7 +17,7 @@ public class Player : MonoBehaviour
 
     //player oobj
     public GameObject player;
-    private SpriteRenderer playerMesh;
+    private SpriteRenderer playerRend;
     private Transform playerTxf;
     //player values
     public float x { get; internal set; }
@@ -76,7 +76,7 @@ public class Player : MonoBehaviour
         dyingFrames = new List<Sprite>();
         player = new GameObject("The Player");
         player.tag = "Player";
-        playerMesh = player.AddComponent<SpriteRenderer>();
+        playerRend = player.AddComponent<SpriteRenderer>();
         playerTxf = player.transform;
 
         pastPlayers = new List<GameObject>();
@@ -110,7 +110,7 @@ public class Player : MonoBehaviour
             }
         }
         frameNo = 0;
-        playerMesh.sprite = spriteFrames[frameNo];
+        playerRend.sprite = spriteFrames[frameNo];
         secPerFrame = 0.15f;
 
         dyingSheet = Resources.Load<Texture2D>(@"Sprites/dyingMan");
@@ -263,7 +263,7 @@ public class Player : MonoBehaviour
                 frameNo--;
                 // Frames play backwards and wrap from 0 to 49.
                 if (frameNo < 0) frameNo += 50;
-                playerMesh.sprite = spriteFrames[frameNo];
+                playerRend.sprite = spriteFrames[frameNo];
             }
 
             //shadows
@@ -348,7 +348,7 @@ public class Player : MonoBehaviour
                 {
                     frameAcc -= secPerFrame;
                     frameNo++;
-                    playerMesh.sprite = dyingFrames[frameNo];
+                    playerRend.sprite = dyingFrames[frameNo];
                 }
 
                 y += ySpeed * 2 * Time.deltaTime;
@@ -389,7 +389,7 @@ public class Player : MonoBehaviour
 
         //animation
 
-        playerMesh.sprite = dyingFrames[0];
+        playerRend.sprite = dyingFrames[0];
         
         //destroy input
         Destroy(FindObjectOfType<ProcessInput>().exitBtn);

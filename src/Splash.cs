@@ -136,14 +136,14 @@ public class Splash : MonoBehaviour
             if (staticTimer > 0)
             {
                 List<float> sort = new List<float>();
-                System.Random seed = new System.Random();
+                System.Random rnd = new System.Random();
 
                 // Builds the left edge from bottom to top with random x, then the right edge back
                 // down with the same x shifted by 12, making a closed outline.
                 float i = -2;
                 for (; i < 2; i += 0.2f)
                 {
-                    float x = seed.Next((int)(staticTimer * 1000) * 12) - ((int)(staticTimer * 1000) * 6);
+                    float x = rnd.Next((int)(staticTimer * 1000) * 12) - ((int)(staticTimer * 1000) * 6);
 
                     sort.Add(x);
                     verts.Add(new Vector2(x, i));
